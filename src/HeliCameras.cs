@@ -53,7 +53,7 @@ public class HeliCameras : MonoBehaviour {
 	 
 		// When pitch sits at the lower limit, further downward mouse movement zooms instead of
 		// tilting.
-		if (y == yMinLimit && yTemp == yMinLimit){
+		if (y == yMinLimit && yTemp <= yMinLimit){
 			distance += -(Input.GetAxis("Mouse Y") * Time.deltaTime) * 10 * Mathf.Abs(distance);
 		}
 		

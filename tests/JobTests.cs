@@ -1,0 +1,108 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The engine's state is static, so the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// One test for each job of the game, each through a new scene of the example, fed steps as the
+/// start command's input would be.
+/// </summary>
+public class JobTests {
+
+	readonly StringWriter printed = new StringWriter();
+
+	public JobTests() {
+		Console.SetOut(printed);
+	}
+
+	static GameObject Find(string name) => Engine.objects.First(o => o.name == name);
+
+	static void Run(params string[] steps) {
+		foreach (string step in steps) Program.Step(step);
+	}
+
+	static bool Shows(string line) => Engine.gui.Any(l => l.StartsWith(line));
+
+	static float Number(string start) => float.Parse(Engine.gui.First(l => l.StartsWith(start)).Substring(start.Length).Split(' ')[0].TrimEnd('M'));
+
+	static void Near(Vector3 expected, Vector3 actual, float within) {
+		Assert.True(Vector3.Distance(expected, actual) < within, "expected " + expected + " but was " + actual);
+	}
+
+	[Fact]
+	public void ControlsMenuHidesAndShowsOnH() {
+		Program.Build(false);
+		Run("0.1");
+		Assert.True(Shows("Box Controls"));
+		Assert.True(Shows("Label Hide this menu - H"));
+		Run("0.1 H");
+		Assert.False(Shows("Box Controls"));
+		Run("0.1 H");
+		Assert.True(Shows("Box Controls"));
+	}
+
+	[Fact]
+	public void CameraKeysLeaveOneCameraEnabled() {
+		Program.Build(false);
+		Camera[] cams = { Find("ChaseCam").camera, Find("PilotCam").camera, Find("BottomCam").camera };
+		foreach ((string key, int on) in new[] { ("Alpha2", 1), ("Alpha3", 2), ("Alpha1", 0) }) {
+			Run("0.1 " + key);
+			Assert.Equal(new[] { on == 0, on == 1, on == 2 }, cams.Select(c => c.enabled));
+		}
+		Transform target = Find("PilotTarget").transform;
+		target.localPosition = new Vector3(10, 5, 20);
+		Run("0.1");
+		Vector3 look = target.position - cams[1].transform.position;
+		Near(look / look.magnitude, cams[1].transform.forward, 0.001f);
+	}
+
+	[Fact]
+	public void ChaseCameraOrbitsZoomsAndKeepsItsLimits() {
+		Program.Build(false);
+		Transform cam = Find("ChaseCam").transform, heli = Find("Heli").transform;
+		Func<float> distance = () => -(Quaternion.Inverse(cam.rotation) * (cam.position - heli.position)).z;
+		Run("0.1 MouseX=5");
+		Near(new Vector3(0, 125, 0), cam.eulerAngles, 0.01f);
+		Near(heli.position + cam.rotation * new Vector3(0, 2, -10), cam.position, 0.001f);
+		// Past -10 the pitch stops and the mouse zooms in instead: on the fifth frame here.
+		Run("0.1 MouseY=1");
+		Assert.Equal(350, cam.eulerAngles.x, 2);
+		Assert.Equal(8, distance(), 3);
+		Run("0.1 MouseY=-100");
+		Assert.Equal(80, cam.eulerAngles.x, 2);
+		Run("0.1 Scroll=100");
+		Assert.Equal(2.5f, distance(), 3);
+		Run("0.1 Scroll=-100");
+		Assert.Equal(20, distance(), 3);
+	}
+
+	[Fact]
+	public void LightFlashesAfterIntervalThenFlashTime() {
+		Program.Build(false);
+		GameObject flash = Find("FlashLight");
+		Func<bool> lit = () => {
+			Assert.Equal(flash.light.enabled, flash.GetComponent<LensFlare>().enabled);
+			return flash.light.enabled;
+		};
+		Run("1");
+		Assert.True(lit());
+		Run("0.02");
+		Assert.False(lit());
+		Run("0.48");
+		Assert.False(lit());
+		Run("0.02");
+		Assert.True(lit());
+
+		Program.Build(false);
+		flash = Find("FlashLight");
+		flash.GetComponent<lightFX_flash>().invert = true;
+		Run("1.02", "0.58");
+		Assert.False(lit());
+		Run("0.42");
+		Assert.True(lit());
+	}
+}
