@@ -32,15 +32,14 @@ public class AI_move : MonoBehaviour {
 
 		//array length
 		aryLength = pathPoints.Length;
-		// Needs at least one path point, or indexing pathPoints[0] fails.
 		current();
 		
 	}
 
 	void current(){
 
-		// cur is not checked against aryLength, so a path whose last point is a move point runs
-		// past the end of the array when that move completes.
+		// The path ends after its last point, so a last move point's callback stops here.
+		if (cur >= aryLength) return;
 		AIpointValues currentPoint = pathPoints[cur].GetComponent<AIpointValues>();
 		
 		end = pathPoints[cur].transform;

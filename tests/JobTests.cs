@@ -105,4 +105,67 @@ public class JobTests {
 		Run("0.42");
 		Assert.True(lit());
 	}
+
+	[Fact]
+	public void EngineWarmsUpRunsAndCoolsDownOnTheGround() {
+		Program.Build(false);
+		Run("0.1 E");
+		Assert.True(Shows("Box Engine: Warmup"));
+		Run("2");
+		Assert.True(Number("Box RPM: ") > 0);
+		Assert.True(Shows("Box Altitude = 0.5M"));
+		Assert.True(Shows("DrawTexture hb_fg (15, 753, 20, -738)"));
+		Run("28");
+		Assert.True(Shows("Box engine: Running"));
+		Assert.Equal(1250, Number("Box RPM: "));
+		Run("0.1 Q", "2");
+		Assert.True(Shows("Box engine: Cooldown"));
+		Assert.InRange(Number("Box RPM: "), 1, 1249);
+		Run("28");
+		Assert.True(Shows("Box Engine: Off"));
+	}
+
+	[Fact]
+	public void AIHelicopterFliesItsPathAndLands() {
+		Program.Build(false);
+		GameObject ai = Find("AIHeli");
+		Run("4.04");
+		Near(Find("MovePoint1").transform.position, ai.transform.position, 0.3f);
+		Run("4.02");
+		Near(Find("MovePoint2").transform.position, ai.transform.position, 0.3f);
+		Assert.Equal(270, ai.transform.eulerAngles.y, 1);
+		Run("4.02");
+		Near(Find("LandPoint").transform.position + new Vector3(0, 10, 0), ai.transform.position, 0.3f);
+		Run("9.1");
+		Near(Find("LandPoint").transform.position, ai.transform.position, 0.01f);
+		Run("30");
+		Assert.Equal(0, ai.audio.pitch);
+		Quaternion rotor = Find("AIRotor").transform.rotation;
+		Run("1");
+		Assert.Equal(rotor, Find("AIRotor").transform.rotation);
+
+		// A path that ends on a move point ends there.
+		Program.Build(false);
+		ai = Find("AIHeli");
+		ai.GetComponent<AI_move>().pathPoints = new[] { Find("MovePoint1"), Find("MovePoint2") };
+		Run("9", "1");
+		Near(Find("MovePoint2").transform.position, ai.transform.position, 0.01f);
+		Assert.DoesNotContain("exception", printed.ToString());
+	}
+
+	[Fact]
+	public void TweenSamplesSlideTurnAndOpenTheLink() {
+		Program.Build(false);
+		Transform platform = Find("Platform").transform, pad = Find("Pad").transform;
+		Run("1.14");
+		Near(new Vector3(42, 0.5f, -20), platform.position, 0.01f);
+		Run("0.3");
+		Near(Vector3.down, pad.forward, 0.01f);
+		Run("0.7");
+		Near(new Vector3(40, 0.5f, -20), platform.position, 0.01f);
+		Run("0.3");
+		Near(Vector3.forward, pad.forward, 0.01f);
+		Run("0.1 click=http://itween.pixelplacement.com");
+		Assert.Contains("open http://itween.pixelplacement.com", printed.ToString());
+	}
 }
