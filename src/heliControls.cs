@@ -32,7 +32,6 @@ public class HeliControls : MonoBehaviour {
 	
 	void engineOff(){
 			
-			// Target of the spool-down tween; nothing in this class calls it directly.
 			iTween.ValueTo(gameObject, iTween.Hash("easetype", "easeOutCubic", "from", rotationSpeed, "to", 0f, "time", startUpTime, "oncomplete", "engineStop", "onupdate", "UpdSpeed", "onupdateparams", idleRotationSpeed));
 			iTween.ValueTo(gameObject, iTween.Hash("easetype", "easeOutSine", "from", volPitch, "to", 0f, "time", startUpTime, "onupdate", "UpdPitch", "onupdateparams", idleRotationSpeed));
 			
@@ -54,6 +53,9 @@ public class HeliControls : MonoBehaviour {
 						
 				startHeli();
 					
+			}
+			if ( Input.GetKeyDown(KeyCode.Q) ) {
+				engineOff();
 			}
 			
 				// collective is never reset or clamped, so each frame held adds to the lift force

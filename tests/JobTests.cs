@@ -168,4 +168,74 @@ public class JobTests {
 		Run("0.1 click=http://itween.pixelplacement.com");
 		Assert.Contains("open http://itween.pixelplacement.com", printed.ToString());
 	}
+
+	[Fact]
+	public void FlightNeedsTheEngineAndFollowsTheControls() {
+		Program.Build(false);
+		Transform heli = Find("Heli").transform;
+		Run("0.5 W A Z");
+		Near(new Vector3(0, 0.5f, 0), heli.position, 0.001f);
+		Near(Vector3.forward, heli.forward, 0.001f);
+		Run("0.1 E", "31", "1 LeftShift");
+		Assert.Equal(20, Number("Box Collective: "));
+		Run("1");
+		Assert.InRange(heli.position.y, 6, 7);
+		Assert.Equal(heli.position.y, Number("Box Altitude = "), 1);
+		Run("0.1 Q");
+		Assert.True(Shows("Box engine: Running"));
+		Run("1 Z");
+		Assert.Equal(340, heli.eulerAngles.y, 1);
+		Vector3 before = heli.position;
+		Run("1 W");
+		Assert.Equal(10, heli.eulerAngles.x, 1);
+		Assert.True(heli.position.z > before.z + 1 && heli.position.x < before.x, "moved " + before + " to " + heli.position);
+		// Rolled right, it drifts to its right and turns right.
+		before = heli.position;
+		float yaw = heli.eulerAngles.y;
+		Run("1 D");
+		Assert.Equal(350, heli.eulerAngles.z, 0);
+		Assert.True((Quaternion.Inverse(heli.rotation) * (heli.position - before)).x > 0.1f);
+		Assert.True(heli.eulerAngles.y > yaw);
+		before = heli.position;
+		Run("2.5 LeftControl", "0.5");
+		Assert.Equal(-30, Number("Box Collective: "));
+		Assert.True(heli.position.y < before.y - 1);
+	}
+
+	[Fact]
+	public void HeliControlsSpoolsTheRotorAndLiftsAgainstGravity() {
+		Program.Build(true);
+		GameObject heli = Find("Heli");
+		Transform rotor = Find("Rotor").transform;
+		Run("0.1 E", "5");
+		Assert.InRange(heli.audio.pitch, 0.01f, 1);
+		Assert.Equal(0.4f, heli.transform.position.y, 2);
+		Quaternion turned = rotor.rotation;
+		Run("0.1");
+		Assert.NotEqual(turned, rotor.rotation);
+		Run("1 LeftShift", "1");
+		Assert.True(heli.transform.position.y > 1, "at " + heli.transform.position);
+		Run("0.5 W");
+		Assert.Equal(15, heli.transform.eulerAngles.x, 1);
+		float pitch = heli.audio.pitch;
+		Run("0.1 Q", "5");
+		Assert.True(heli.audio.pitch < pitch);
+	}
+
+	[Fact]
+	public void BoundaryPutsTheHelicopterBackAtItsStart() {
+		Program.Build(false);
+		Transform heli = Find("Heli").transform;
+		Find("Boundary").transform.position = new Vector3(0, 50, 30);
+		Run("0.1 E", "31", "1 LeftShift", "1 W");
+		Vector3 last;
+		do {
+			last = heli.position;
+			Run("0.02");
+		} while (heli.position.z > last.z - 1 && Time.time < 60);
+		Assert.True(last.z > 25, "turned back at " + last);
+		Near(new Vector3(0, 0.5f, 0), heli.position, 1);
+		Near(Vector3.forward, heli.forward, 0.001f);
+		Assert.Contains("sound teleport from Boundary", printed.ToString());
+	}
 }
