@@ -238,4 +238,102 @@ public class JobTests {
 		Near(Vector3.forward, heli.forward, 0.001f);
 		Assert.Contains("sound teleport from Boundary", printed.ToString());
 	}
+
+	static float Ammo() => float.Parse(Engine.gui.First(l => l.EndsWith("(774, 70, 200, 20)")).Split(' ')[1]);
+
+	static int Count(string text, string part) => (text.Length - text.Replace(part, "").Length) / part.Length;
+
+	[Fact]
+	public void WeaponsCycleAndFireAtTheirRates() {
+		Program.Build(false);
+		Run("1 Mouse0");
+		Assert.True(Shows("Label Hydra Missiles"));
+		Assert.InRange(Ammo(), 25, 27);
+		Assert.Equal(32 - Ammo(), Count(printed.ToString(), "sound hydra from Hydra(Clone)"));
+
+		Run("0.1 F");
+		Assert.True(Shows("Label HellFire Missiles"));
+		Assert.Equal(8, Ammo());
+		Run("2.1 Mouse0");
+		Assert.Equal(6, Ammo());
+		string shots = printed.ToString();
+		Assert.InRange(shots.IndexOf("sound hellfire from HellfireL4"), 0, shots.IndexOf("sound hellfire from HellfireR4"));
+		Assert.Null(Find("HellfireR4").transform.parent);
+		Assert.NotNull(Find("HellfireR4").rigidbody);
+
+		Run("0.1 F");
+		Assert.True(Shows("Label M230 Cannon"));
+		Assert.Equal(1200, Ammo());
+		Run("1 Mouse0");
+		Assert.InRange(Ammo(), 1190, 1192);
+		Assert.Equal(1200 - Ammo(), Count(printed.ToString(), "sound m230 from CannonFirePoint"));
+		Assert.True(Find("CannonFirePoint").GetComponent<ParticleEmitter>().emit);
+		Run("0.1 F");
+		Assert.True(Shows("Label Hydra Missiles"));
+	}
+
+	[Fact]
+	public void TabCyclesTheTargetsInRange() {
+		Program.Build(false);
+		Run("0.1 Tab");
+		Assert.True(Shows("Label Tank "));
+		Assert.True(Shows("Label 63.2M "));
+		Assert.True(Shows("DrawTexture targetBox"));
+		Run("0.1 Tab");
+		Assert.True(Shows("Label Truck "));
+		// The bunker is out of range.
+		Run("0.1 Tab");
+		Assert.True(Shows("Label Tank "));
+		// Off screen while the chase camera is off.
+		Run("0.1 Alpha3");
+		Assert.False(Shows("DrawTexture targetBox"));
+		Run("0.1 Alpha1");
+		Assert.True(Shows("Label Tank "));
+		Run("0.1 Tab R");
+		Assert.False(Shows("DrawTexture targetBox"));
+		Run("0.1 Tab");
+		Assert.True(Shows("Label Tank "));
+		Find("Tank").transform.position = new Vector3(-20, 1, 3000);
+		Run("0.02");
+		Assert.Null(Find("Targeting").GetComponent<EnemyTarget>().GetTarget());
+	}
+
+	[Fact]
+	public void HellfireFliesStraightThenHomesOnItsTarget() {
+		Program.Build(false);
+		Run("0.1 Tab", "0.1 F", "0.02 Mouse0");
+		Transform missile = Find("HellfireL4").transform;
+		Run("0.48");
+		Assert.Equal(-2, missile.position.x, 2);
+		Near(Vector3.forward, missile.forward, 0.001f);
+		Run("0.1");
+		Assert.True(missile.forward.x < -0.01f);
+		Run("2");
+		Assert.DoesNotContain(missile.gameObject, Engine.objects);
+		Near(Find("Tank").transform.position, Find("Explosion(Clone)").transform.position, 4);
+
+		// With no target it flies straight on at 30 a second.
+		Program.Build(false);
+		Run("0.1 F", "0.02 Mouse0", "1");
+		missile = Find("HellfireL4").transform;
+		Near(Vector3.forward, missile.forward, 0.001f);
+		Assert.InRange(missile.position.z, 28, 29.5f);
+	}
+
+	[Fact]
+	public void RoundExplodesWhereItTouches() {
+		Program.Build(false);
+		Run("0.1 F", "0.1 F", "0.02 Mouse0");
+		GameObject round = Find("CannonRound(Clone)");
+		Run("1");
+		Assert.DoesNotContain(round, Engine.objects);
+		GameObject explosion = Find("Explosion(Clone)");
+		Assert.Equal(0.1f, explosion.transform.position.y, 3);
+		Assert.True(explosion.audio.loop);
+		Assert.Equal("explosion", explosion.audio.clip.name);
+		Assert.Equal((150, 500), (explosion.audio.minDistance, explosion.audio.maxDistance));
+		ParticleEmitter particle = explosion.GetComponent<ParticleEmitter>();
+		Assert.Equal((5, 6), (particle.minSize, particle.maxSize));
+		Assert.Contains("sound explosion from Explosion(Clone) (loop)", printed.ToString());
+	}
 }
