@@ -37,12 +37,11 @@ public static class Program {
 		return go;
 	}
 
-	static projectiles Round(GameObject go, GameObject explosion) {
+	static void Round(GameObject go, GameObject explosion) {
 		Box(go, 0.2f, 0.2f, go.name.StartsWith("Hellfire") ? 1 : 0.2f);
 		projectiles round = go.AddComponent<projectiles>();
 		round.explosion = explosion;
 		round.explosionSound = Blank<AudioClip>("explosion");
-		return round;
 	}
 
 	/// <summary>
