@@ -68,8 +68,10 @@ namespace UnityEngine {
 			bool found = false;
 			foreach (Collider c in Colliders()) {
 				float near = 0, far = float.PositiveInfinity;
+				bool inside = true;
 				for (int i = 0; i < 3; i++) {
 					float o = Axis(origin, i), d = Axis(direction, i), lo = Axis(c.min, i), hi = Axis(c.max, i);
+					inside &= o > lo && o < hi;
 					if (d == 0) {
 						if (o < lo || o > hi) far = -1;
 						continue;
@@ -78,7 +80,6 @@ namespace UnityEngine {
 					near = Math.Max(near, Math.Min(t1, t2));
 					far = Math.Min(far, Math.Max(t1, t2));
 				}
-				bool inside = Enumerable.Range(0, 3).All(i => Axis(origin, i) > Axis(c.min, i) && Axis(origin, i) < Axis(c.max, i));
 				if (inside || near > far || near > hitInfo.distance) continue;
 				hitInfo.distance = near;
 				found = true;
