@@ -51,10 +51,12 @@ public class HeliControls : MonoBehaviour {
 
 			if ( Input.GetKeyDown(KeyCode.E) ) {
 						
+				iTween.Stop(gameObject);
 				startHeli();
 					
 			}
 			if ( Input.GetKeyDown(KeyCode.Q) ) {
+				iTween.Stop(gameObject);
 				engineOff();
 			}
 			

@@ -143,6 +143,7 @@ public class move_script_3 : MonoBehaviour
             // The E key only starts the engine while it is off, so holding or repeating it does
             // not restart the tweens.
             engineStatus =1;
+            iTween.Stop(gameObject); // End Any Cooldown Tweens
             startHeli();
             engineOn = true;
             flares[0].enabled = true;
@@ -152,6 +153,7 @@ public class move_script_3 : MonoBehaviour
         if (Input.GetKeyUp(KeyCode.Q) && engineOn == true && curHeight < 1.0f)
         {
             engineStatus = 3;
+            iTween.Stop(gameObject); // End Any Warmup Tweens
             engineOff();
             engineOn = false;
             engineReady = false;

@@ -29,6 +29,14 @@ public class iTween : MonoBehaviour {
 	public static void RotateBy(GameObject target, Hashtable args) => Launch(target, "RotateBy", args);
 	public static void ValueTo(GameObject target, Hashtable args) => Launch(target, "ValueTo", args);
 
+	// Stops every tween of the object; a stopped tween sends no more messages.
+	public static void Stop(GameObject target) {
+		foreach (iTween tween in target.GetComponents<iTween>()) {
+			tween.enabled = false;
+			Destroy(tween);
+		}
+	}
+
 	static void Launch(GameObject target, string kind, Hashtable args) {
 		iTween tween = target.AddComponent<iTween>();
 		tween.kind = kind;

@@ -123,6 +123,13 @@ public class JobTests {
 		Assert.InRange(Number("Box RPM: "), 1, 1249);
 		Run("28");
 		Assert.True(Shows("Box Engine: Off"));
+
+		// Q in the warmup ends the warmup, and E in the cooldown ends the cooldown.
+		Program.Build(false);
+		Run("0.1 E", "5", "0.1 Q", "26");
+		Assert.True(Shows("Box engine: Cooldown"));
+		Run("0.1 E", "26");
+		Assert.True(Shows("Box Engine: Warmup"));
 	}
 
 	[Fact]
@@ -220,6 +227,9 @@ public class JobTests {
 		float pitch = heli.audio.pitch;
 		Run("0.1 Q", "5");
 		Assert.True(heli.audio.pitch < pitch);
+		// The spool-up's longer pitch tween ended with Q.
+		Run("35");
+		Assert.Equal(0, heli.audio.pitch);
 	}
 
 	[Fact]

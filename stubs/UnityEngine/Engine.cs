@@ -76,7 +76,7 @@ namespace UnityEngine {
 		static MonoBehaviour[] Scripts() => objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(m => m.enabled).ToArray();
 
 		static void Send(string message) {
-			foreach (MonoBehaviour m in Scripts().Where(m => m.started)) Call(m, message, null);
+			foreach (MonoBehaviour m in Scripts().Where(m => m.started && m.enabled)) Call(m, message, null);
 		}
 
 		// Calls the method by name, private ones too, with the value where it takes one; an
