@@ -324,7 +324,7 @@ public class move_script_3 : MonoBehaviour
             { //Check if Collective > 50, up=Yes, down=No
 
                 // Height is checked against the previous frame's ray, so the craft can pass
-                // maxHeight or 0 by one frame's step.
+                // maxHeight by one frame's step.
                 if (curHeight <= maxHeight) // Only Apply Force if Current Height < Max Height
                 {
                     heli.transform.position +=  heli.transform.up * (colSpeed * Time.deltaTime);
@@ -332,7 +332,7 @@ public class move_script_3 : MonoBehaviour
             }
             else
             { //Check if Collective < 50, up=Yes, down=No
-                if (curHeight >= 0) // Only Apply Force if Current Height > 0
+                if (curHeight > colSpeed * Time.deltaTime) // Only Apply Force if Height Stays > 0
                 {
                     heli.transform.position -=  heli.transform.up * (colSpeed * Time.deltaTime);
                 }
