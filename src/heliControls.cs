@@ -60,26 +60,26 @@ public class HeliControls : MonoBehaviour {
 				engineOff();
 			}
 			
-				// collective is never reset or clamped, so each frame held adds to the lift force
+				// collective is never reset or clamped, so holding the key adds to the lift force
 				// without limit.
 				if ( Input.GetKey(KeyCode.LeftShift)){
 
-					// LeftAlt gives fine control: 0.5 per frame instead of 2.
+					// LeftAlt gives fine control: 25 a second instead of 100.
 					if (Input.GetKey(KeyCode.LeftAlt)){
-						collective += 0.5f;
+						collective += 25*Time.deltaTime;
 					}else{
 					
-						collective += 2;
+						collective += 100*Time.deltaTime;
 					}
 					
 				}
 				if (Input.GetKey(KeyCode.LeftControl)) {
 	
 					if (Input.GetKey(KeyCode.LeftAlt)){
-						collective -= 0.5f;
+						collective -= 25*Time.deltaTime;
 					}else{
 					
-						collective -= 2;
+						collective -= 100*Time.deltaTime;
 					
 					}
 
@@ -181,10 +181,13 @@ public class HeliControls : MonoBehaviour {
 				// rotationSpeed is degrees per second; the idle speed of 1417 is about 3.9 turns
 				// per second.
 				rotor.transform.Rotate(Vector3.up, rotationSpeed*Time.deltaTime);
-
-				
-				Collective();
 	
+	}
+
+	// The lift is a force over each physics step, so it is added once a step, not once a frame.
+	void FixedUpdate () {
+
+		Collective();
 	}
 	
 	void Collective(){// collective

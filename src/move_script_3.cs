@@ -294,14 +294,13 @@ public class move_script_3 : MonoBehaviour
         // Collective
         if (Input.GetKey(KeyCode.LeftShift) && engineOn && (collective < 100))
         {                 
-            // Steps 0.4 per frame, so the rate depends on frame rate; the clamps below keep it in
-            // 0 to 100.
-            collective = collective + 0.4f;
+            // Steps 20 a second; the clamps below keep it in 0 to 100.
+            collective = collective + (20 * Time.deltaTime);
         }
         
         if (Input.GetKey(KeyCode.LeftControl) && engineOn && (collective > 0))
         {                 
-            collective = collective - 0.4f;
+            collective = collective - (20 * Time.deltaTime);
         }        
         
         //Clamp Collective
