@@ -209,13 +209,15 @@ public class move_script_3 : MonoBehaviour
             if (heliSpeed < 0)
             {  // Apply Backwards Force
   
-                // Both branches move by heliSpeed along local forward; the sign split does not
-                // change the result.
+                // Drag works against the motion, so it is added going backwards and taken off going
+                // forwards; both branches then move by heliSpeed along local forward.
+                heliSpeed = heliSpeed + drag;
                 heli.transform.Translate(-Vector3.forward * -heliSpeed * Time.deltaTime);
  
             }
             else
             {  // Apply Forwards Force
+                heliSpeed = heliSpeed - drag;
                 heli.transform.Translate(Vector3.forward * heliSpeed * Time.deltaTime);
             }
         }
