@@ -43,7 +43,7 @@ public class move_script_3 : MonoBehaviour
     private float heightBarHeight; // Height Bar Height
     private RaycastHit hit; //Raycast Check State
 
-    private float rotaionSpeed; // Current Rotor Rotation Speed
+    private float rotationSpeed; // Current Rotor Rotation Speed
     private int engineStatus = 0; // Engine States
     private bool engineReady = false; // Engine Ready for Flight Controls
     
@@ -58,7 +58,7 @@ public class move_script_3 : MonoBehaviour
         // then.
         iTween.ValueTo( gameObject, iTween.Hash( 
             "easetype", "easeInCubic", 
-            "from", rotaionSpeed, 
+            "from", rotationSpeed, 
             "to", maxRotationSpeed,
             "time", 30f,
             "oncomplete", "MaxRot",
@@ -84,7 +84,7 @@ public class move_script_3 : MonoBehaviour
         // only when this tween completes.
         iTween.ValueTo( gameObject, iTween.Hash( 
             "easetype", "easeOutCubic", 
-            "from", rotaionSpeed, 
+            "from", rotationSpeed, 
             "to", 0f,
             "time", 30f,
             "oncomplete", "engineStop", 
@@ -117,7 +117,7 @@ public class move_script_3 : MonoBehaviour
     
     public void UpdSpeed(float val) // Update Rotor Speed
     {		
-        rotaionSpeed = val;
+        rotationSpeed = val;
     }
 
     public void UpdPitch(float val) // Update Rotor Engine Pitch
@@ -135,7 +135,7 @@ public class move_script_3 : MonoBehaviour
     {
         // Rotation is in degrees per second, so at 2500 the rotor turns about seven times a
         // second.
-        rotor.transform.Rotate(Vector3.up, rotaionSpeed * Time.deltaTime); // Rotate Rotor		
+        rotor.transform.Rotate(Vector3.up, rotationSpeed * Time.deltaTime); // Rotate Rotor		
         heli.audio.pitch = volPitch; // Apply Rotor Audio Pitch
         //Engine On
         if (Input.GetKeyUp(KeyCode.E) && engineOn == false)
@@ -394,7 +394,7 @@ public class move_script_3 : MonoBehaviour
         //Get Collective and RPM
         float normalColretCalc = collective - 50; // Easier Collective reading
         // RPM shown is half the rotor speed in degrees per second.
-        float rpmReadout = rotaionSpeed / 2; // Easier Rotor Speed reading
+        float rpmReadout = rotationSpeed / 2; // Easier Rotor Speed reading
         switch(engineStatus) // Switch Engine Statuses
         {
         case 0 :
