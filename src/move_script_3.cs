@@ -392,7 +392,7 @@ public class move_script_3 : MonoBehaviour
         
         GUILayout.BeginArea(new Rect((Screen.width/2) - 100, 10, 200, 300)); // Heli Status box
         //Get Collective and RPM
-        float normalColretCalc = collective - 50; // Easier Collective reading
+        float collectiveReadout = collective - 50; // Easier Collective reading
         // RPM shown is half the rotor speed in degrees per second.
         float rpmReadout = rotationSpeed / 2; // Easier Rotor Speed reading
         switch(engineStatus) // Switch Engine Statuses
@@ -403,17 +403,17 @@ public class move_script_3 : MonoBehaviour
         case 1 :
             GUILayout.Box("Engine: Warmup");// Engine Starting
             GUILayout.Box("RPM: " +rpmReadout.ToString("0.00")); // Show RPM
-            GUILayout.Box("Collective: " +normalColretCalc.ToString("0.00")); //Show Collective
+            GUILayout.Box("Collective: " +collectiveReadout.ToString("0.00")); //Show Collective
             break;
         case 2 :
             GUILayout.Box("engine: Running"); //Engine Runnning
             GUILayout.Box("RPM: " +rpmReadout.ToString("0.00")); // Show RPM
-            GUILayout.Box("Collective: " +normalColretCalc.ToString("0.00")); //Show Collective
+            GUILayout.Box("Collective: " +collectiveReadout.ToString("0.00")); //Show Collective
             break;	
         case 3 :
             GUILayout.Box("engine: Cooldown");// Engine Off
             GUILayout.Box("RPM: " +rpmReadout.ToString("0.00")); // Show RPM
-            GUILayout.Box("Collective: " +normalColretCalc.ToString("0.00")); //Show Collective
+            GUILayout.Box("Collective: " +collectiveReadout.ToString("0.00")); //Show Collective
             break;	
         default :
             break;
