@@ -182,8 +182,7 @@ public class move_script_3 : MonoBehaviour
             {	//calculate forwards speed			
                 // Peaks at 45 degrees: pitch 45 adds 0.6 per frame, pitch 0 or 90 adds 0; beyond
                 // 90 degrees from 45 the term turns negative.
-                float num1 = (60 - (Mathf.Abs(((pitch-45) / 0.75f)))) / 100;
-                heliSpeed = heliSpeed + num1;
+                heliSpeed = heliSpeed + (60 - (Mathf.Abs(((pitch-45) / 0.75f)))) / 100;
                 // Only the forward limit is clamped here; heliSpeed is never clamped below -40 in
                 // this branch.
                 if (heliSpeed > 40) // Clamp To Max Forwards Speed
@@ -195,8 +194,7 @@ public class move_script_3 : MonoBehaviour
             {	//caluculate backwards speed					
                 // Uses 405 (360 + 45) so that readings near 360 work like small negative angles:
                 // at 315 the gain is -0.6, at 360 it is 0.
-                float num2 = (60 - Mathf.Abs(((pitch-405) / 0.75f))) / 100;
-                heliSpeed = heliSpeed + num2;
+                heliSpeed = heliSpeed + (60 - Mathf.Abs(((pitch-405) / 0.75f))) / 100;
                 if (heliSpeed < -40)  //Clamp To Max Backwards Speed
                 {
                     heliSpeed = -40;
@@ -244,8 +242,7 @@ public class move_script_3 : MonoBehaviour
             if ((roll > 0) && (roll < 90))
             { // Calculate Right Speed					
                 // Same curve as pitch: roll 45 gives +0.6 per frame.
-                float num1 = (60 - (Mathf.Abs(((roll-45) / 0.75f)))) / 100;
-                helirollSpeed = helirollSpeed + num1;
+                helirollSpeed = helirollSpeed + (60 - (Mathf.Abs(((roll-45) / 0.75f)))) / 100;
                 if (helirollSpeed > 40)
                 {					
                     helirollSpeed = 40; // Clamp To Max Right Speed
@@ -253,8 +250,7 @@ public class move_script_3 : MonoBehaviour
             }
             else if ((roll > 180) && (roll < 360))
             {	//Calculate Left Speed						
-                float num2 = (60 - Mathf.Abs(((roll-405) / 0.75f))) / 100;
-                helirollSpeed = helirollSpeed + num2;
+                helirollSpeed = helirollSpeed + (60 - Mathf.Abs(((roll-405) / 0.75f))) / 100;
                 if (helirollSpeed < -40)
                 {
                     helirollSpeed = -40; //Clamp To Max Left
