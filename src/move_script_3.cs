@@ -290,7 +290,7 @@ public class move_script_3 : MonoBehaviour
             heli.transform.Rotate(Vector3.up  * 20 * Time.deltaTime);
         }
         // Collective
-        if (Input.GetKey(KeyCode.LeftShift) && engineOn && (collective < 100))
+        if (Input.GetKey(KeyCode.LeftShift) && engineOn && (collective < maxCollective))
         {                 
             // Steps 20 a second; the clamps below keep it in 0 to 100.
             collective = collective + (20 * Time.deltaTime);
@@ -307,9 +307,9 @@ public class move_script_3 : MonoBehaviour
             collective = 0;
         }
 
-        if (collective > 100)
+        if (collective > maxCollective)
         {
-            collective = 100;
+            collective = maxCollective;
         }//End Collective Clamp
 
         if (engineReady)
