@@ -12,8 +12,7 @@ public class AIpointValues : MonoBehaviour {
 	/// </summary>
 	public string Current(){
 
-		string cur = current.ToString();
-		return cur;
+		return current.ToString();
 
 	}
 }
