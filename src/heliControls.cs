@@ -89,20 +89,20 @@ public class HeliControls : MonoBehaviour {
 				if (Input.GetKey(KeyCode.W)) {
 	
 					if (Input.GetKey(KeyCode.LeftAlt)){
-						Vector3 speed1 = new Vector3(20, 0, 0);
+						Vector3 speed = new Vector3(20, 0, 0);
 						
 						// Rates are degrees per second; times deltaTime this gives a per-frame
 						// turn, for example 30 × 0.02 = 0.6 degrees.
-						Quaternion deltaRotation1 = Quaternion.Euler(speed1 * Time.deltaTime);
+						Quaternion deltaRotation = Quaternion.Euler(speed * Time.deltaTime);
 						// Multiplying on the right applies the turn in the helicopter's local
 						// axes.
-						rigidbody.MoveRotation (rigidbody.rotation * deltaRotation1);
+						rigidbody.MoveRotation (rigidbody.rotation * deltaRotation);
 					}else{
 					
-						Vector3 speed2 = new Vector3(30, 0, 0);
+						Vector3 speed = new Vector3(30, 0, 0);
 						
-						Quaternion deltaRotation2 = Quaternion.Euler(speed2 * Time.deltaTime);
-						rigidbody.MoveRotation (rigidbody.rotation * deltaRotation2);
+						Quaternion deltaRotation = Quaternion.Euler(speed * Time.deltaTime);
+						rigidbody.MoveRotation (rigidbody.rotation * deltaRotation);
 					
 					}
 						
@@ -110,14 +110,14 @@ public class HeliControls : MonoBehaviour {
 				if (Input.GetKey(KeyCode.S)) {
 	
 					if (Input.GetKey(KeyCode.LeftAlt)){
-							Vector3 speed11 = new Vector3(-20, 0, 0);
+							Vector3 speed = new Vector3(-20, 0, 0);
 							
-							Quaternion deltaRotation11 = Quaternion.Euler(speed11 * Time.deltaTime);
-							rigidbody.MoveRotation (rigidbody.rotation * deltaRotation11);
+							Quaternion deltaRotation = Quaternion.Euler(speed * Time.deltaTime);
+							rigidbody.MoveRotation (rigidbody.rotation * deltaRotation);
 					}else{
-						Vector3 speed21 = new Vector3(-30,0, 0);
-						Quaternion deltaRotation21 = Quaternion.Euler(speed21 * Time.deltaTime);
-						rigidbody.MoveRotation (rigidbody.rotation * deltaRotation21);
+						Vector3 speed = new Vector3(-30,0, 0);
+						Quaternion deltaRotation = Quaternion.Euler(speed * Time.deltaTime);
+						rigidbody.MoveRotation (rigidbody.rotation * deltaRotation);
 					}
 				}
 				
@@ -125,26 +125,26 @@ public class HeliControls : MonoBehaviour {
 				if (Input.GetKey(KeyCode.A)) {
 	
 					if (Input.GetKey(KeyCode.LeftAlt)){
-							Vector3 speed2 = new Vector3(0, 0, 20);
-							Quaternion deltaRotation2 = Quaternion.Euler(speed2 * Time.deltaTime);
-							rigidbody.MoveRotation (rigidbody.rotation * deltaRotation2);
+							Vector3 speed = new Vector3(0, 0, 20);
+							Quaternion deltaRotation = Quaternion.Euler(speed * Time.deltaTime);
+							rigidbody.MoveRotation (rigidbody.rotation * deltaRotation);
 					}else{
-						Vector3 speed22 = new Vector3(0, 0, 30);
-						Quaternion deltaRotation22 = Quaternion.Euler(speed22 * Time.deltaTime);
-						rigidbody.MoveRotation (rigidbody.rotation * deltaRotation22);
+						Vector3 speed = new Vector3(0, 0, 30);
+						Quaternion deltaRotation = Quaternion.Euler(speed * Time.deltaTime);
+						rigidbody.MoveRotation (rigidbody.rotation * deltaRotation);
 
 					}
 				}
 				if (Input.GetKey(KeyCode.D)) {
 	
 					if (Input.GetKey(KeyCode.LeftAlt)){
-							Vector3 speed3 = new Vector3(0, 0, -20);
-							Quaternion deltaRotation3 = Quaternion.Euler(speed3 * Time.deltaTime);
-							rigidbody.MoveRotation (rigidbody.rotation * deltaRotation3);
+							Vector3 speed = new Vector3(0, 0, -20);
+							Quaternion deltaRotation = Quaternion.Euler(speed * Time.deltaTime);
+							rigidbody.MoveRotation (rigidbody.rotation * deltaRotation);
 					}else{
-						Vector3 speed23 = new Vector3(0, 0, -30);
-						Quaternion deltaRotation23 = Quaternion.Euler(speed23 * Time.deltaTime);
-						rigidbody.MoveRotation (rigidbody.rotation * deltaRotation23);
+						Vector3 speed = new Vector3(0, 0, -30);
+						Quaternion deltaRotation = Quaternion.Euler(speed * Time.deltaTime);
+						rigidbody.MoveRotation (rigidbody.rotation * deltaRotation);
 
 					}
 				}
@@ -153,26 +153,26 @@ public class HeliControls : MonoBehaviour {
 				if (Input.GetKey(KeyCode.Z)) {
 	
 					if (Input.GetKey(KeyCode.LeftAlt)){
-							Vector3 speed4 = new Vector3(0, 20, 0);
-							Quaternion deltaRotation4 = Quaternion.Euler(speed4 * Time.deltaTime);
-							rigidbody.MoveRotation (rigidbody.rotation * deltaRotation4);
+							Vector3 speed = new Vector3(0, 20, 0);
+							Quaternion deltaRotation = Quaternion.Euler(speed * Time.deltaTime);
+							rigidbody.MoveRotation (rigidbody.rotation * deltaRotation);
 					}else{
-						Vector3 speed24 = new Vector3(0, 30, 0);
-						Quaternion deltaRotation24 = Quaternion.Euler(speed24 * Time.deltaTime);
-						rigidbody.MoveRotation (rigidbody.rotation * deltaRotation24);
+						Vector3 speed = new Vector3(0, 30, 0);
+						Quaternion deltaRotation = Quaternion.Euler(speed * Time.deltaTime);
+						rigidbody.MoveRotation (rigidbody.rotation * deltaRotation);
 
 					}
 				}
 				if (Input.GetKey(KeyCode.C)) {
 	
 					if (Input.GetKey(KeyCode.LeftAlt)){
-							Vector3 speed5 = new Vector3(0, -20, 0);
-							Quaternion deltaRotation5 = Quaternion.Euler(speed5 * Time.deltaTime);
-							rigidbody.MoveRotation (rigidbody.rotation * deltaRotation5);
+							Vector3 speed = new Vector3(0, -20, 0);
+							Quaternion deltaRotation = Quaternion.Euler(speed * Time.deltaTime);
+							rigidbody.MoveRotation (rigidbody.rotation * deltaRotation);
 					}else{
-						Vector3 speed25 = new Vector3(0, -30, 0);
-						Quaternion deltaRotation25 = Quaternion.Euler(speed25 * Time.deltaTime);
-						rigidbody.MoveRotation (rigidbody.rotation * deltaRotation25);
+						Vector3 speed = new Vector3(0, -30, 0);
+						Quaternion deltaRotation = Quaternion.Euler(speed * Time.deltaTime);
+						rigidbody.MoveRotation (rigidbody.rotation * deltaRotation);
 
 					}
 				}
